@@ -107,6 +107,7 @@ namespace WelreLix.BaseForm
             // RejectChanges reverts every pending change in the bound table, not only the current
             // row, and drops rows added since the last AcceptChanges.
             dataTable.RejectChanges();
+            this.bdsMaster.ResetBindings(false);
             if (this.bdsMaster.Current != null)
             {
                 ((DataRowView) this.bdsMaster.Current).Row.RowError = string.Empty;
@@ -145,6 +146,7 @@ namespace WelreLix.BaseForm
             // it.
             this._IgnoreCurrentChangedEvent = true;
             this.bdsMaster.AddNew();
+            this.bdsMaster.MoveLast();
             this._MasterState = SysLib.MasterState.Insert;
             // After AddNew the new row is the current one, and subclasses fill in its defaults
             // here.
@@ -204,6 +206,8 @@ namespace WelreLix.BaseForm
             // against the DataMember set in GetAllRecord.
             this.GetAllRecord();
             this.SetDataBinding(this);
+            this._MasterState = SysLib.MasterState.Browse;
+            this.SetStatus(this._MasterState);
         }
 
         protected virtual void GetAllRecord()

@@ -34,6 +34,11 @@ namespace WelreLix.BaseForm
             InitializeComponent();
         }
 
+        private void frmBase_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            DoFormClosing(e);
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && (components != null))
@@ -56,6 +61,7 @@ namespace WelreLix.BaseForm
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "frmBase";
             this.Text = "基底窗体";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.frmBase_FormClosing);
             this.ResumeLayout(false);
 
         }
