@@ -92,7 +92,8 @@ namespace WelreLix.BaseForm.Tests
         }
 
         /// <summary>
-        /// Answers each message box that opens while it lives with the named button, and keeps its text.
+        /// Answers each message box that opens while it lives with the named button, and keeps its text
+        /// (Mono's message box holds it in msgbox_text).
         /// </summary>
         private class MessageAnswer : IDisposable
         {
