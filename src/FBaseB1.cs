@@ -92,7 +92,8 @@ namespace WelreLix.BaseForm
             }
             catch
             {
-                return false;
+                // SysApplyUpdates tells the user the error and keeps the form in Insert or Update.
+                throw;
             }
             return true;
         }
@@ -353,41 +354,42 @@ namespace WelreLix.BaseForm
 
         protected virtual void SetDataBinding(Control MCtrl)
         {
-            try
+            // Controls are matched by name prefix. After the three-letter prefix, the rest of
+            // the name is the column, for example edtName binds to column Name. Combo boxes
+            // prefixed "edi" bind SelectedValue and those prefixed "edt" bind Text.
+            // An exception is told to the user and skips only the control that raised it.
+            foreach (Control control in MCtrl.Controls)
             {
-                // Controls are matched by name prefix. After the three-letter prefix, the rest of
-                // the name is the column, for example edtName binds to column Name. Combo boxes
-                // prefixed "edi" bind SelectedValue and those prefixed "edt" bind Text.
-                foreach (Control control in MCtrl.Controls)
+                try
                 {
                     if (control is TextBox)
                     {
-                        if (control.Name.Substring(0, 3).ToLower() == "edt")
+                        if (control.Name.Length >= 3 && control.Name.Substring(0, 3).ToLower() == "edt")
                         {
                             control.DataBindings.Add(new Binding("Text", this.bdsMaster, control.Name.Substring(3, control.Name.Length - 3), true));
                         }
                     }
                     else if (control is DateTimePicker)
                     {
-                        if (control.Name.Substring(0, 3).ToLower() == "edt")
+                        if (control.Name.Length >= 3 && control.Name.Substring(0, 3).ToLower() == "edt")
                         {
                             control.DataBindings.Add(new Binding("Value", this.bdsMaster, control.Name.Substring(3, control.Name.Length - 3), true));
                         }
                     }
                     else if (control is CheckBox)
                     {
-                        if (control.Name.Substring(0, 3).ToLower() == "edt")
+                        if (control.Name.Length >= 3 && control.Name.Substring(0, 3).ToLower() == "edt")
                         {
                             control.DataBindings.Add(new Binding("CheckState", this.bdsMaster, control.Name.Substring(3, control.Name.Length - 3), true));
                         }
                     }
                     else if (control is ComboBox)
                     {
-                        if (control.Name.Substring(0, 3).ToLower() == "edi")
+                        if (control.Name.Length >= 3 && control.Name.Substring(0, 3).ToLower() == "edi")
                         {
                             control.DataBindings.Add(new Binding("SelectedValue", this.bdsMaster, control.Name.Substring(3, control.Name.Length - 3), true));
                         }
-                        if (control.Name.Substring(0, 3).ToLower() == "edt")
+                        if (control.Name.Length >= 3 && control.Name.Substring(0, 3).ToLower() == "edt")
                         {
                             control.DataBindings.Add(new Binding("Text", this.bdsMaster, control.Name.Substring(3, control.Name.Length - 3), true));
                         }
@@ -396,9 +398,10 @@ namespace WelreLix.BaseForm
                     // too.
                     this.SetDataBinding(control);
                 }
-            }
-            catch (Exception)
-            {
+                catch (Exception exception)
+                {
+                    this.ShowMsg("资料绑定过程中发生错误，讯息如下：" + exception.Message);
+                }
             }
         }
 

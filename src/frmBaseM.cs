@@ -121,10 +121,11 @@ namespace WelreLix.BaseForm
         /// <param name="MCtrl">Control:要遍历的父控件；</param>
         protected virtual void SetDataBinding(Control MCtrl)
         {
-            // Any exception ends the walk for the remaining controls, and it is not reported.
-            try
+            // An exception is told to the user and skips only the control that raised it; the walk
+            // goes on with the next one.
+            foreach (Control ctrl in MCtrl.Controls)
             {
-                foreach (Control ctrl in MCtrl.Controls)
+                try
                 {
                     if ((ctrl is TextBox) || (ctrl is ComboBox))
                     {
@@ -140,9 +141,10 @@ namespace WelreLix.BaseForm
                     // containers are bound too.
                     SetDataBinding(ctrl);
                 }
-            }
-            catch (Exception)
-            {
+                catch (Exception exception)
+                {
+                    ShowMsg("资料绑定过程中发生错误，讯息如下：" + exception.Message);
+                }
             }
         }
         #endregion

@@ -241,6 +241,23 @@ namespace WelreLix.BaseForm.Tests
         }
 
         [Test]
+        public void Job4_SaveErrorIsToldAndKeepsInsert()
+        {
+            frmOrder form = this.Open<frmOrder>();
+            Click(form, "btnAppend");
+            Type(form, "edtCustomer", "王五");
+            // A folder in the data file's place makes the write fail.
+            Directory.CreateDirectory(Path.Combine(GlobalVar.AppInfo.XmlUserDataPath, "Order.XML"));
+            using (MessageAnswer answer = new MessageAnswer("OK"))
+            {
+                Click(form, "btnSave");
+                Assert.AreEqual(1, answer.Texts.Count);
+                StringAssert.StartsWith("储存过程中发生错误，讯息如下：", answer.Texts[0]);
+            }
+            Assert.AreEqual(SysLib.MasterState.Insert, State(form));
+        }
+
+        [Test]
         public void Job5_CancelAfterAppendDropsNewRow()
         {
             this.SaveOrders("张三");
@@ -316,6 +333,30 @@ namespace WelreLix.BaseForm.Tests
             Assert.AreEqual("A000", Find<TextBox>(form, "edtOrderNo").Text);
             Assert.AreEqual("张三", Find<TextBox>(form, "edtCustomer").Text);
             Assert.IsInstanceOf<SplitterPanel>(Find<TextBox>(form, "edtCustomer").Parent);
+        }
+
+        private class ViewWithUnknownField : frmOrderView
+        {
+            public ViewWithUnknownField()
+            {
+                TextBox edtUnknown = new TextBox();
+                edtUnknown.Name = "edtUnknown";
+                this.splitContainer1.Panel2.Controls.Add(edtUnknown);
+                this.splitContainer1.Panel2.Controls.SetChildIndex(edtUnknown, 0);
+            }
+        }
+
+        [Test]
+        public void Job7_UnknownFieldIsToldAndOthersStillBind()
+        {
+            this.SaveOrders("张三");
+            ViewWithUnknownField form;
+            using (MessageAnswer answer = new MessageAnswer("OK"))
+            {
+                form = this.Open<ViewWithUnknownField>();
+                Assert.AreEqual(1, answer.Texts.Count);
+            }
+            Assert.AreEqual("张三", Find<TextBox>(form, "edtCustomer").Text);
         }
 
         private class StartProbe : frmOrder
