@@ -71,7 +71,7 @@ namespace WelreLix.BaseForm
 
         private void btnExit_Click(object sender, EventArgs e)
         {
-            base.Close();
+            this.Close();
         }
 
         private void btnSave_Click(object sender, EventArgs e)
@@ -122,15 +122,15 @@ namespace WelreLix.BaseForm
             // progress, which follows from SetButtonStatus.
             if (this.btnSave.Visible && this.btnSave.Enabled)
             {
-                base.Activate();
+                this.Activate();
                 if (this.ShowMsg(MsgType.QuestionYesNo, "资料尚未保存，确定离开？") == DialogResult.Yes)
                 {
                     // On Yes the pending changes are rolled back through the Cancel button before
                     // the form closes. A modal caller then gets Cancel as the result.
                     this.btnCancel.PerformClick();
-                    if (base.Modal)
+                    if (this.Modal)
                     {
-                        base.DialogResult = DialogResult.Cancel;
+                        this.DialogResult = DialogResult.Cancel;
                     }
                 }
                 else
@@ -213,7 +213,7 @@ namespace WelreLix.BaseForm
 
         protected virtual void GetAllRecord()
         {
-            if (!base.DesignMode)
+            if (!this.DesignMode)
             {
                 string path = GlobalVar.AppInfo.XmlSchemaPath + string.Format(@"\{0}", this._ServiceType.ToString()) + ".xml";
                 string xmlFile = GlobalVar.AppInfo.XmlUserDataPath + string.Format(@"\{0}", this._ServiceType.ToString()) + ".xml";
@@ -242,7 +242,7 @@ namespace WelreLix.BaseForm
             this.pnlBody = new Panel();
             ((ISupportInitialize) this.bdsMaster).BeginInit();
             this.pnlMainBtns.SuspendLayout();
-            base.SuspendLayout();
+            this.SuspendLayout();
             this.pnlMainBtns.BackColor = SystemColors.Control;
             this.pnlMainBtns.Controls.Add(this.btnExit);
             this.pnlMainBtns.Controls.Add(this.btnCancel);
@@ -330,16 +330,16 @@ namespace WelreLix.BaseForm
             this.pnlBody.Name = "pnlBody";
             this.pnlBody.Size = new Size(489, 332);
             this.pnlBody.TabIndex = 2;
-            base.AutoScaleDimensions = new SizeF(6f, 12f);
+            this.AutoScaleDimensions = new SizeF(6f, 12f);
             this.BackColor = SystemColors.Control;
-            base.ClientSize = new Size(489, 386);
-            base.Controls.Add(this.pnlBody);
-            base.Controls.Add(this.pnlMainBtns);
-            base.Name = "FBaseB1";
+            this.ClientSize = new Size(489, 386);
+            this.Controls.Add(this.pnlBody);
+            this.Controls.Add(this.pnlMainBtns);
+            this.Name = "FBaseB1";
             this.Load += new EventHandler(this.FBaseB1_Load);
             ((ISupportInitialize) this.bdsMaster).EndInit();
             this.pnlMainBtns.ResumeLayout(false);
-            base.ResumeLayout(false);
+            this.ResumeLayout(false);
         }
 
         protected virtual void SetButtonStatus(SysLib.MasterState AState)
