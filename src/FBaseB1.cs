@@ -445,7 +445,7 @@ namespace WelreLix.BaseForm
             foreach (Control control in AControl.Controls)
             {
                 // Only Panel, GroupBox and TabControl are searched for nested controls.
-                if (((control is Panel) || (control is GroupBox)) || (control is TabControl))
+                if ((control is Panel) || (control is GroupBox) || (control is TabControl))
                 {
                     this.SetTextEditEnabled(control, AState);
                     continue;
@@ -468,11 +468,11 @@ namespace WelreLix.BaseForm
                 {
                     if (AState == SysLib.MasterState.Browse)
                     {
-                        ((ComboBox) control).Enabled = false;
+                        control.Enabled = false;
                     }
                     else
                     {
-                        ((ComboBox) control).Enabled = true;
+                        control.Enabled = true;
                     }
                 }
             }
@@ -480,7 +480,6 @@ namespace WelreLix.BaseForm
 
         protected virtual bool SysApplyUpdates()
         {
-            string msg;
             try
             {
                 if (!(this.bdsMaster.DataSource is DataSet))
@@ -497,9 +496,7 @@ namespace WelreLix.BaseForm
             }
             catch (Exception exception)
             {
-                msg = "储存过程中发生错误，讯息如下：";
-                msg = msg + exception.Message;
-                this.ShowMsg(msg);
+                this.ShowMsg("储存过程中发生错误，讯息如下：" + exception.Message);
             }
             return false;
         }
