@@ -100,9 +100,9 @@ namespace WelreLix.BaseForm
                 MasterXmlDataSet = new DataSet();
                 // With a service type named Foo, this gives XmlSchemaPath + "\Foo.xml". The data
                 // file in XmlUserDataPath gets the same name.
-                string SchameFile = GlobalVar.AppInfo.XmlSchemaPath + string.Format(@"\{0}", _ServiceType.ToString())+".xml";
+                string SchemaFile = GlobalVar.AppInfo.XmlSchemaPath + string.Format(@"\{0}", _ServiceType.ToString())+".xml";
                 string DataFile = GlobalVar.AppInfo.XmlUserDataPath + string.Format(@"\{0}", _ServiceType.ToString())+".xml";
-                MasterXmlDataSet = ServiceProvider.GetSysDataService().GetXmlEncryptData(SchameFile,DataFile);
+                MasterXmlDataSet = ServiceProvider.GetSysDataService().GetXmlEncryptData(SchemaFile,DataFile);
 
                 // Marks the loaded rows unchanged, so only later edits count as changes.
                 MasterXmlDataSet.AcceptChanges();
