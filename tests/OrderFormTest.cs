@@ -12,7 +12,7 @@ using WelreLix.Lib.SystemLib;
 namespace WelreLix.BaseForm.Tests
 {
     /// <summary>
-    /// The jobs of the example's Order form and Order view, driven through their buttons.
+    /// The example's Order form and Order view, driven through their buttons.
     /// </summary>
     [TestFixture]
     public class OrderFormTest
@@ -134,7 +134,7 @@ namespace WelreLix.BaseForm.Tests
         }
 
         [Test]
-        public void Job1_OpensOnFirstOrderInBrowse()
+        public void OpensOnFirstOrderInBrowse()
         {
             this.SaveOrders("张三", "李四");
             frmOrder form = this.Open<frmOrder>();
@@ -146,7 +146,7 @@ namespace WelreLix.BaseForm.Tests
         }
 
         [Test]
-        public void Job1_OpensEmptyWithoutDataFile()
+        public void OpensEmptyWithoutDataFile()
         {
             frmOrder form = this.Open<frmOrder>();
             Assert.AreEqual(0, Master(form).Count);
@@ -154,7 +154,7 @@ namespace WelreLix.BaseForm.Tests
         }
 
         [Test]
-        public void Job2_AppendFiresEventsAndEntersInsert()
+        public void AppendFiresEventsAndEntersInsert()
         {
             this.SaveOrders("张三");
             frmOrder form = this.Open<frmOrder>();
@@ -174,7 +174,7 @@ namespace WelreLix.BaseForm.Tests
         }
 
         [Test]
-        public void Job3_EditOnEmptyListAsksForAppendFirst()
+        public void EditOnEmptyListAsksForAppendFirst()
         {
             frmOrder form = this.Open<frmOrder>();
             bool fired = false;
@@ -189,7 +189,7 @@ namespace WelreLix.BaseForm.Tests
         }
 
         [Test]
-        public void Job3_EditWithRecordEntersUpdate()
+        public void EditWithRecordEntersUpdate()
         {
             this.SaveOrders("张三");
             frmOrder form = this.Open<frmOrder>();
@@ -202,7 +202,7 @@ namespace WelreLix.BaseForm.Tests
         }
 
         [Test]
-        public void Job4_SavedOrderShowsInFormOpenedAfterwards()
+        public void SavedOrderShowsInFormOpenedAfterwards()
         {
             frmOrder form = this.Open<frmOrder>();
             List<string> fired = new List<string>();
@@ -223,7 +223,7 @@ namespace WelreLix.BaseForm.Tests
         }
 
         [Test]
-        public void Job4_SaveWithoutChangesTellsAndBrowses()
+        public void SaveWithoutChangesTellsAndBrowses()
         {
             this.SaveOrders("张三");
             frmOrder form = this.Open<frmOrder>();
@@ -241,7 +241,7 @@ namespace WelreLix.BaseForm.Tests
         }
 
         [Test]
-        public void Job4_SaveErrorIsToldAndKeepsInsert()
+        public void SaveErrorIsToldAndKeepsInsert()
         {
             frmOrder form = this.Open<frmOrder>();
             Click(form, "btnAppend");
@@ -258,7 +258,7 @@ namespace WelreLix.BaseForm.Tests
         }
 
         [Test]
-        public void Job5_CancelAfterAppendDropsNewRow()
+        public void CancelAfterAppendDropsNewRow()
         {
             this.SaveOrders("张三");
             frmOrder form = this.Open<frmOrder>();
@@ -274,7 +274,7 @@ namespace WelreLix.BaseForm.Tests
         }
 
         [Test]
-        public void Job5_CancelAfterEditRestoresValues()
+        public void CancelAfterEditRestoresValues()
         {
             this.SaveOrders("张三");
             frmOrder form = this.Open<frmOrder>();
@@ -288,7 +288,7 @@ namespace WelreLix.BaseForm.Tests
         }
 
         [Test]
-        public void Job6_ClosingFreshFormAsksNothing()
+        public void ClosingFreshFormAsksNothing()
         {
             this.SaveOrders("张三");
             frmOrder form = this.Open<frmOrder>();
@@ -301,7 +301,7 @@ namespace WelreLix.BaseForm.Tests
         }
 
         [Test]
-        public void Job6_ClosingDuringEditAsks()
+        public void ClosingDuringEditAsks()
         {
             this.SaveOrders("张三");
             frmOrder form = this.Open<frmOrder>();
@@ -326,7 +326,7 @@ namespace WelreLix.BaseForm.Tests
         }
 
         [Test]
-        public void Job7_ViewShowsFirstOrderInSplitPanels()
+        public void ViewShowsFirstOrderInSplitPanels()
         {
             this.SaveOrders("张三", "李四");
             frmOrderView form = this.Open<frmOrderView>();
@@ -347,7 +347,7 @@ namespace WelreLix.BaseForm.Tests
         }
 
         [Test]
-        public void Job7_UnknownFieldIsToldAndOthersStillBind()
+        public void UnknownFieldIsToldAndOthersStillBind()
         {
             this.SaveOrders("张三");
             ViewWithUnknownField form;
@@ -371,7 +371,7 @@ namespace WelreLix.BaseForm.Tests
         }
 
         [Test]
-        public void Job8_StartServiceRunsSetDefaultValues()
+        public void StartServiceRunsSetDefaultValues()
         {
             StartProbe form = new StartProbe();
             this._Forms.Add(form);
