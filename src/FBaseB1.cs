@@ -83,18 +83,11 @@ namespace WelreLix.BaseForm
 
         protected virtual bool ApplyUpdates()
         {
-            try
-            {
-                // The whole DataSet is written to the user data file named after _ServiceType, for
-                // example an Order service type writes "\Order.XML" under XmlUserDataPath.
-                ServiceProvider.GetSysDataService().SaveXmlData((DataSet) this.bdsMaster.DataSource, GlobalVar.AppInfo.XmlUserDataPath + string.Format(@"\{0}.XML", this._ServiceType.ToString()));
-                ((DataSet) this.bdsMaster.DataSource).Tables[this.bdsMaster.DataMember].AcceptChanges();
-            }
-            catch
-            {
-                // SysApplyUpdates tells the user the error and keeps the form in Insert or Update.
-                throw;
-            }
+            // The whole DataSet is written to the user data file named after _ServiceType, for
+            // example an Order service type writes "\Order.XML" under XmlUserDataPath. An error
+            // goes up to SysApplyUpdates, which tells the user and keeps the form in Insert or Update.
+            ServiceProvider.GetSysDataService().SaveXmlData((DataSet) this.bdsMaster.DataSource, GlobalVar.AppInfo.XmlUserDataPath + string.Format(@"\{0}.XML", this._ServiceType.ToString()));
+            ((DataSet) this.bdsMaster.DataSource).Tables[this.bdsMaster.DataMember].AcceptChanges();
             return true;
         }
 
